@@ -1,0 +1,90 @@
+using UnityEngine;
+using UnityEngine.Events;
+using DG.Tweening;
+
+public class rockCrushing : MonoBehaviour
+{
+    public string Tag;
+    bool destory;
+    public GameObject particle;
+    GameObject reference;
+    int count, count_1;
+    public UnityEvent OnTriggerEnt, OnTriggerExit, OnDestroyEvent;
+
+    public GameObject rockSet_1, rockSet_2, rockSet_3;
+
+    bool once;
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        destory = false;
+        count = 0;
+    }
+
+    /// <summary>
+    /// Leaving clears destory, so a pending destoryIt call does nothing.
+    /// </summary>
+    void OnCollisionExit(Collision collision)
+    {
+        if (collision.gameObject.tag == Tag)
+        {
+            collision.gameObject.GetComponent<DOTweenAnimation>().DOPause();
+            particle.SetActive(false);
+            OnTriggerExit.Invoke();
+            destory = false;
+        }
+    }
+    public void destoryIt()
+    {
+        if (destory)
+        {
+            once = false;
+            reference.gameObject.SetActive(false);
+            particle.SetActive(false);
+            count++;
+            OnDestroyEvent.Invoke();
+        }
+    }
+
+    void OnTriggerEnter(Collider collision)
+    {
+        if (collision.gameObject.tag == Tag)
+        {
+            // Only the first entry in a round schedules destoryIt. Repeat entries before it fires
+            // add no extra timers, and count_1 counts rounds.
+            if (!once)
+            {
+                count_1++;
+                once = true;
+                Invoke("destoryIt", 6f);
+            }
+            destory = true;
+            collision.gameObject.GetComponent<DOTweenAnimation>().DOPlay();
+            particle.SetActive(true);
+            reference = collision.gameObject;
+            OnTriggerEnt.Invoke();
+            InatilizeRock();
+        }
+    }
+
+    /// <summary>
+    /// Reveals sets 1, 2 and 3 on the first three rounds; later rounds reveal nothing. Repeat
+    /// entries re-activate the same set.
+    /// </summary>
+    public void InatilizeRock()
+    {
+        if (count_1 == 1)
+        {
+            rockSet_1.SetActive(true);
+        }
+        else if (count_1 == 2)
+        {
+            rockSet_2.SetActive(true);
+        }
+        else if (count_1 == 3)
+        {
+            rockSet_3.SetActive(true);
+        }
+    }
+}
