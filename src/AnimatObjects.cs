@@ -29,6 +29,10 @@ public class AnimatObjects : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
+        xValue = gameObject.transform.localScale.x;
+        zValue = gameObject.transform.localScale.z;
+        yValue = gameObject.transform.localScale.y;
+        blinkObject = gameObject.GetComponent<MeshRenderer>();
         if (blinking) {
             BlinkingObject();
         }
@@ -38,11 +42,6 @@ public class AnimatObjects : MonoBehaviour
         if (animatUpDown) {
             AnimateUpDown();
         }
-        // These values are read after the loops have already started in the lines above.
-        xValue = gameObject.transform.localScale.x;
-        zValue = gameObject.transform.localScale.z;
-        yValue = gameObject.transform.localScale.y;
-        blinkObject = gameObject.GetComponent<MeshRenderer>();
     }
     public void BlinkingObject() {
         if (!blinking)

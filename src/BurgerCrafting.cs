@@ -1,6 +1,4 @@
-using DarkArtsStudios.ScreenshotCreator.Runtime;
 using DG.Tweening;
-using DG.Tweening.Plugins.Options;
 using RootMotion.FinalIK;
 using UnityEngine;
 
@@ -224,7 +222,7 @@ public class BurgerCrafting : MonoBehaviour
                 tomatoInHand.SetActive(false);
                 saladInHand.SetActive(false);
 
-                friesInHand.SetActive(true);
+                friesInHand.SetActive(false);
                 break;
             case 4:
                 //burgerWithCoke

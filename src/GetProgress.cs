@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
-using TMPro;
 
 /// <summary>
 /// Fills progressBar as counter approaches numToDo and raises OnComplete 3 seconds after the target

@@ -1,6 +1,4 @@
 using DG.Tweening;
-using DarkArtsStudios.ScreenshotCreator;
-using GoogleMobileAds.Api;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;

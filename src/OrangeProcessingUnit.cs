@@ -1,8 +1,5 @@
 using UnityEngine;
 using DG.Tweening;
-using UnityStandardAssets.SceneUtils;
-using DarkArtsStudios.ScreenshotCreator;
-using GoogleMobileAds.Api;
 
 using System.Collections;
 using System.Collections.Generic;

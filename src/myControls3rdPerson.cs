@@ -1,4 +1,3 @@
-using DarkArtsStudios.ScreenshotCreator;
 using DG.Tweening;
 using UnityStandardAssets.Cameras;
 using UnityEngine;
