@@ -9,11 +9,9 @@ using Object = UnityEngine.Object;
 
 namespace DG.Tweening
 {
-    public enum Ease { Unset, Linear, InQuad, OutQuad, InOutSine, InCirc, OutBounce, InBounce }
+    public enum Ease { Linear, InQuad, OutQuad, InOutSine, InCirc, OutBounce, InBounce }
 
     public enum RotateMode { Fast }
-
-    public enum LoopType { Restart, Yoyo }
 
     public delegate void TweenCallback();
 
@@ -22,7 +20,7 @@ namespace DG.Tweening
         internal Object target;
         internal float duration, delay, elapsed;
         internal Ease ease = Ease.OutQuad;
-        internal bool loop, yoyo, started, playing = true, complete, killed;
+        internal bool loop, started, playing = true, complete, killed;
         internal Action onStart;
         internal Action<float> apply;
         internal TweenCallback onComplete;
@@ -47,9 +45,7 @@ namespace DG.Tweening
             float t = elapsed - delay;
             if (loop && duration > 0)
             {
-                int cycle = (int)(t / duration);
-                float frac = t / duration - cycle;
-                apply(Eased(yoyo && cycle % 2 == 1 ? 1 - frac : frac));
+                apply(Eased(t / duration % 1f));
             }
             else if (duration <= 0 || t >= duration - 1e-5f)
             {
@@ -239,15 +235,13 @@ namespace DG.Tweening
         public static void DOKill(this Component target) => TweenManager.Kill(target);
     }
 
-    /// <summary>The inspector's tween component: one looping tween of its own object.</summary>
+    /// <summary>
+    /// The inspector's tween component: one looping tween of its own object (here a timer of its
+    /// duration that loops, as the highlight tweens do), played from Awake when autoPlay is set.
+    /// </summary>
     public class DOTweenAnimation : MonoBehaviour
     {
-        public enum AnimationType { None, Move, LocalMove, Rotate, Scale }
-
-        public AnimationType animationType;
-        public Vector3 endValueV3;
         public float duration = 1f;
-        public LoopType loopType = LoopType.Yoyo;
         public bool autoPlay = true;
         public Tween tween;
         bool killed;
@@ -260,31 +254,15 @@ namespace DG.Tweening
             }
         }
 
-        Tween Create()
-        {
-            Transform t = transform;
-            Tween made;
-            switch (animationType)
-            {
-                case AnimationType.Move: made = t.DOMove(endValueV3, duration); break;
-                case AnimationType.LocalMove:
-                    Vector3 from = default;
-                    made = TweenManager.Add(t, duration, () => from = t.localPosition, e => t.localPosition = Vector3.LerpUnclamped(from, endValueV3, e));
-                    break;
-                case AnimationType.Rotate: made = t.DORotate(endValueV3, duration); break;
-                case AnimationType.Scale: made = t.DOScale(endValueV3, duration); break;
-                default: made = TweenManager.Add(t, duration, null, e => { }); break;
-            }
-            made.loop = true;
-            made.yoyo = loopType == LoopType.Yoyo;
-            return made;
-        }
-
         public void DOPlay()
         {
             if (!killed)
             {
-                tween ??= Create();
+                if (tween == null)
+                {
+                    tween = TweenManager.Add(transform, duration, null, e => { });
+                    tween.loop = true;
+                }
                 tween.Play();
             }
         }

@@ -5,7 +5,7 @@ using System;
 
 namespace UnityEngine
 {
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began, Moved, Ended }
 
     public struct Touch
     {
@@ -73,7 +73,7 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
-        public float fieldOfView { get; set; } = 60f;
+        const float fieldOfView = 60f;
         public float nearClipPlane { get; set; } = 0.3f;
         public float farClipPlane { get; set; } = 1000f;
 
@@ -117,21 +117,16 @@ namespace UnityEngine
         }
     }
 
-    public enum AndroidActivityIndicatorStyle { DontShow = -1, Large = 0, InversedLarge = 1, Small = 2, InversedSmall = 3 }
+    public enum AndroidActivityIndicatorStyle { Large }
 
     public static class Handheld
     {
-        /// <summary>Device stand-in: the style set last and whether the indicator shows.</summary>
-        public static AndroidActivityIndicatorStyle activityIndicatorStyle { get; private set; }
+        /// <summary>Device stand-in: whether the indicator shows.</summary>
         public static bool activityIndicatorShown { get; private set; }
 
-        public static void SetActivityIndicatorStyle(AndroidActivityIndicatorStyle style) => activityIndicatorStyle = style;
+        public static void SetActivityIndicatorStyle(AndroidActivityIndicatorStyle style) { }
         public static void StartActivityIndicator() => activityIndicatorShown = true;
 
-        internal static void Reset()
-        {
-            activityIndicatorStyle = AndroidActivityIndicatorStyle.DontShow;
-            activityIndicatorShown = false;
-        }
+        internal static void Reset() => activityIndicatorShown = false;
     }
 }

@@ -28,7 +28,7 @@ namespace UnityEngine
     {
         /// <summary>Length of one frame in seconds.</summary>
         public static float frameLength = 0.02f;
-        public static int frameCount { get; private set; }
+        static int frameCount;
 
         internal static readonly List<GameObject> objects = new List<GameObject>();
         static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
@@ -258,12 +258,12 @@ namespace UnityEngine
         }
 
         /// <summary>Sends a message to every script on the object, as physics and SendMessage do.</summary>
-        public static bool SendMessage(GameObject go, string name, object arg, bool onlyRunning = false)
+        public static bool SendMessage(GameObject go, string name, object arg)
         {
             bool received = false;
             foreach (MonoBehaviour b in go.components.OfType<MonoBehaviour>().ToList())
             {
-                if (!b.destroyed && (!onlyRunning || Running(b)))
+                if (!b.destroyed)
                 {
                     received |= Call(b, name, arg);
                 }

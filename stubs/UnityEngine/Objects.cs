@@ -114,12 +114,9 @@ namespace UnityEngine
         {
             foreach (RequireComponent req in type.GetCustomAttributes<RequireComponent>(true))
             {
-                foreach (Type needed in new[] { req.m_Type0, req.m_Type1 })
+                if (GetComponent(req.m_Type0) == null)
                 {
-                    if (needed != null && GetComponent(needed) == null)
-                    {
-                        AddComponent(needed);
-                    }
+                    AddComponent(req.m_Type0);
                 }
             }
             Component c = (Component)Activator.CreateInstance(type, true);
@@ -158,7 +155,7 @@ namespace UnityEngine
             bool received = false;
             for (Transform t = transform; t != null; t = t.parent)
             {
-                received |= Engine.SendMessage(t.gameObject, methodName, null, false);
+                received |= Engine.SendMessage(t.gameObject, methodName, null);
             }
             if (!received)
             {

@@ -6,25 +6,16 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public struct AnimatorStateInfo
-    {
-        internal string state;
-
-        public bool IsName(string name) => state == name;
-    }
-
     public class Animator : Behaviour
     {
         readonly Dictionary<string, int> ints = new Dictionary<string, int>();
         readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
-        string state;
 
         public void SetInteger(string name, int value) => ints[name] = value;
         public int GetInteger(string name) => ints.TryGetValue(name, out int v) ? v : 0;
         public void SetBool(string name, bool value) => bools[name] = value;
         public bool GetBool(string name) => bools.TryGetValue(name, out bool v) && v;
-        public void Play(string stateName, int layer = -1, float normalizedTime = 0f) => state = stateName;
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) => new AnimatorStateInfo { state = state };
+        public void Play(string stateName, int layer = -1, float normalizedTime = 0f) { }
     }
 
     public class ParticleSystem : Component
@@ -106,18 +97,13 @@ namespace UnityEngine
     {
         public static Color color { get; set; }
 
-        /// <summary>Stand-in record of what was drawn: line ends and wire sphere centres.</summary>
+        /// <summary>Stand-in record of the lines drawn.</summary>
         public static readonly List<(Vector3 from, Vector3 to)> lines = new List<(Vector3, Vector3)>();
-        public static readonly List<Vector3> spheres = new List<Vector3>();
 
         public static void DrawLine(Vector3 from, Vector3 to) => lines.Add((from, to));
-        public static void DrawWireSphere(Vector3 center, float radius) => spheres.Add(center);
+        public static void DrawWireSphere(Vector3 center, float radius) { }
 
-        internal static void Reset()
-        {
-            lines.Clear();
-            spheres.Clear();
-        }
+        internal static void Reset() => lines.Clear();
     }
 
     [AttributeUsage(AttributeTargets.Field)]
@@ -150,7 +136,7 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public class RequireComponent : Attribute
     {
-        public Type m_Type0, m_Type1;
+        public Type m_Type0;
 
         public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
     }

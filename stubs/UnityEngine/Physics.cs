@@ -7,12 +7,11 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force, Impulse }
+    public enum ForceMode { Force }
 
     [Flags]
     public enum RigidbodyConstraints
     {
-        None = 0,
         FreezePositionX = 2,
         FreezePositionY = 4,
         FreezePositionZ = 8,
@@ -22,24 +21,13 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public float drag { get; set; }
-        public float mass { get; set; } = 1f;
         public bool isKinematic { get; set; }
         public bool useGravity { get; set; } = true;
         public RigidbodyConstraints constraints { get; set; }
         public Vector3 velocity { get; set; }
         internal Vector3 force;
 
-        public void AddForce(Vector3 f, ForceMode mode = ForceMode.Force)
-        {
-            if (mode == ForceMode.Impulse)
-            {
-                velocity += f / mass;
-            }
-            else
-            {
-                force += f;
-            }
-        }
+        public void AddForce(Vector3 f, ForceMode mode = ForceMode.Force) => force += f;
     }
 
     public class Collider : Component
@@ -223,7 +211,7 @@ namespace UnityEngine
             {
                 if (!rb.isKinematic)
                 {
-                    Vector3 v = (rb.velocity + rb.force / rb.mass * dt) / (1f + rb.drag * dt);
+                    Vector3 v = (rb.velocity + rb.force * dt) / (1f + rb.drag * dt);
                     if ((rb.constraints & RigidbodyConstraints.FreezePositionX) != 0) v.x = 0;
                     if ((rb.constraints & RigidbodyConstraints.FreezePositionY) != 0) v.y = 0;
                     if ((rb.constraints & RigidbodyConstraints.FreezePositionZ) != 0) v.z = 0;

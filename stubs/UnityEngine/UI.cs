@@ -54,7 +54,6 @@ namespace UnityEngine
         internal string sceneName;
 
         public float progress { get; internal set; }
-        public bool isDone { get; internal set; }
         public bool allowSceneActivation { get; set; } = true;
     }
 }
@@ -92,7 +91,6 @@ namespace UnityEngine.SceneManagement
                 else if (op.allowSceneActivation)
                 {
                     op.progress = 1f;
-                    op.isDone = true;
                     active = op.sceneName;
                     loads.Remove(op);
                 }
