@@ -19,15 +19,36 @@ public class WorkshopTests : SceneTest
     static void Tap(GameObject g, bool touch = true)
     {
         Vector3 p = OnScreen(g.transform.position);
-        if (touch) Input.SetTouch(TouchPhase.Began, p); else Input.MouseDown(p);
+        if (touch)
+        {
+            Input.SetTouch(TouchPhase.Began, p);
+            Engine.Frame();
+            return;
+        }
+        Input.MouseDown(p);
         Engine.Frame();
-        if (!touch) { Input.MouseUp(p); Engine.Frame(); }
+        Input.MouseUp(p);
+        Engine.Frame();
     }
 
     static void Drag(Vector3 from, Vector3 to, bool touch)
     {
-        if (touch) { Input.SetTouch(TouchPhase.Began, OnScreen(from)); Engine.Frame(); Input.SetTouch(TouchPhase.Moved, OnScreen(to)); Engine.Frame(); Input.SetTouch(TouchPhase.Ended, OnScreen(to)); }
-        else { Input.MouseDown(OnScreen(from)); Engine.Frame(); Input.MouseMove(OnScreen(to)); Engine.Frame(); Input.MouseUp(OnScreen(to)); }
+        if (touch)
+        {
+            Input.SetTouch(TouchPhase.Began, OnScreen(from));
+            Engine.Frame();
+            Input.SetTouch(TouchPhase.Moved, OnScreen(to));
+            Engine.Frame();
+            Input.SetTouch(TouchPhase.Ended, OnScreen(to));
+        }
+        else
+        {
+            Input.MouseDown(OnScreen(from));
+            Engine.Frame();
+            Input.MouseMove(OnScreen(to));
+            Engine.Frame();
+            Input.MouseUp(OnScreen(to));
+        }
         Engine.Frame();
     }
 
@@ -357,7 +378,14 @@ public class WorkshopTests : SceneTest
         BurgerCrafting b = Burger(type);
         Run(3.6f);
         Assert.False(b.tappingHand.activeSelf);
-        if (customer == 1) b.ChefPosToCutomer1(); else b.ChefPosToCutomer2();
+        if (customer == 1)
+        {
+            b.ChefPosToCutomer1();
+        }
+        else
+        {
+            b.ChefPosToCutomer2();
+        }
         Cook(b.plateToPick, b.burgerBaseInPlate, b.pettis, b.pettis);
         if (type > 1) Cook(b.cheeseInPlate, b.saladInPlate, b.onionInPlate, b.tomatoInPlate);
         Cook(b.bunTopInPlate);

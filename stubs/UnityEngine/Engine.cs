@@ -508,7 +508,7 @@ namespace UnityEngine
         }
 
         static bool Serialized(FieldInfo f) =>
-            (f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.Attributes.HasFlag(FieldAttributes.NotSerialized);
+            f.IsPublic || f.IsDefined(typeof(SerializeField));
 
         /// <summary>Points a clone's references into its own copy, as the engine does for prefabs.</summary>
         static void Remap(Component c, Dictionary<Object, Object> map)
