@@ -27,29 +27,6 @@ public class BuildingTests : SceneTest
         });
     }
 
-    static void Drag(Vector3 from, Vector3 to, bool touch)
-    {
-        if (touch)
-        {
-            Input.SetTouch(TouchPhase.Began, OnScreen(from));
-            Engine.Frame();
-            Input.SetTouch(TouchPhase.Moved, OnScreen(to));
-            Engine.Frame();
-            Input.SetTouch(TouchPhase.Moved, OnScreen(to));
-            Engine.Frame();
-            Input.SetTouch(TouchPhase.Ended, OnScreen(to));
-        }
-        else
-        {
-            Input.MouseDown(OnScreen(from));
-            Engine.Frame();
-            Input.MouseMove(OnScreen(to));
-            Run(0.1f);
-            Input.MouseUp(OnScreen(to));
-        }
-        Engine.Frame();
-    }
-
     [Fact]
     public void BricksAreLaidFromTheHighlightedStackAndCompleteTheLevel()
     {

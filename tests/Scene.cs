@@ -58,5 +58,29 @@ public abstract class SceneTest
 
     protected static void Level(int level) => Preferences.Instance.Level = level;
 
+    /// <summary>Drags from one world point to another by touch or with the mouse, then lets go.</summary>
+    protected static void Drag(Vector3 from, Vector3 to, bool touch)
+    {
+        if (touch)
+        {
+            Input.SetTouch(TouchPhase.Began, OnScreen(from));
+            Engine.Frame();
+            Input.SetTouch(TouchPhase.Moved, OnScreen(to));
+            Engine.Frame();
+            Input.SetTouch(TouchPhase.Moved, OnScreen(to));
+            Engine.Frame();
+            Input.SetTouch(TouchPhase.Ended, OnScreen(to));
+        }
+        else
+        {
+            Input.MouseDown(OnScreen(from));
+            Engine.Frame();
+            Input.MouseMove(OnScreen(to));
+            Run(0.1f);
+            Input.MouseUp(OnScreen(to));
+        }
+        Engine.Frame();
+    }
+
     protected static void Run(float seconds) => Engine.Run(seconds);
 }

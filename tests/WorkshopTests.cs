@@ -31,27 +31,6 @@ public class WorkshopTests : SceneTest
         Engine.Frame();
     }
 
-    static void Drag(Vector3 from, Vector3 to, bool touch)
-    {
-        if (touch)
-        {
-            Input.SetTouch(TouchPhase.Began, OnScreen(from));
-            Engine.Frame();
-            Input.SetTouch(TouchPhase.Moved, OnScreen(to));
-            Engine.Frame();
-            Input.SetTouch(TouchPhase.Ended, OnScreen(to));
-        }
-        else
-        {
-            Input.MouseDown(OnScreen(from));
-            Engine.Frame();
-            Input.MouseMove(OnScreen(to));
-            Engine.Frame();
-            Input.MouseUp(OnScreen(to));
-        }
-        Engine.Frame();
-    }
-
     WellConstruction Well(int level, int pieces, float speed = 0.5f, bool allow = true)
     {
         Level(level);
