@@ -208,8 +208,8 @@ public class PlacingBricks : MonoBehaviour
         {
             if (Input.GetTouch(0).phase == TouchPhase.Ended && gObj)
             {
-                // Both stacks stay unclickable during the drop tween. InatilizeItems enables one
-                // again after a successful placement.
+                // Both stacks stay unclickable during the drop tween. InatilizeItems enables the
+                // current step's stack again once the piece is laid or back at its spawn point.
                 brickStack.GetComponent<BoxCollider>().enabled = false;
                 cementStack.GetComponent<BoxCollider>().enabled = false;
                 if (distance < posRadius)
@@ -250,6 +250,7 @@ public class PlacingBricks : MonoBehaviour
 
 
                                 cementInstPos.GetComponent<DOTweenAnimation>().DOPlay();
+                                InatilizeItems();
 
                             });
 
@@ -262,6 +263,7 @@ public class PlacingBricks : MonoBehaviour
                                 gObj = null;
 
                                 brickInstPos.GetComponent<DOTweenAnimation>().DOPlay();
+                                InatilizeItems();
 
                             });
 
@@ -396,6 +398,7 @@ public class PlacingBricks : MonoBehaviour
 
 
                             cementInstPos.GetComponent<DOTweenAnimation>().DOPlay();
+                            InatilizeItems();
 
                         });
                         
@@ -408,6 +411,7 @@ public class PlacingBricks : MonoBehaviour
                             gObj = null;
 
                             brickInstPos.GetComponent<DOTweenAnimation>().DOPlay();
+                            InatilizeItems();
 
                         });
 

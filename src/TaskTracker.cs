@@ -11,9 +11,6 @@ public class TaskTracker : MonoBehaviour {
     // Start is called before the first frame update
     void Start()
     {
-        // onStart runs before the clamping below, so its listeners see the stored levels before
-        // any reset to 1.
-        onStart.Invoke();
         print("Pref City: " + Preferences.Instance.CityLevel);
         // Play Screen Initializers
         if(Preferences.Instance.CityLevel > 4)
@@ -29,6 +26,8 @@ public class TaskTracker : MonoBehaviour {
         {
             Preferences.Instance.VillageLevel = 1;
         }
+        // onStart runs after the clamping above, so its listeners see the stored levels in 1 to 4.
+        onStart.Invoke();
     }
 
     // Desert Checks

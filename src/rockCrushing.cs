@@ -23,7 +23,7 @@ public class rockCrushing : MonoBehaviour
     }
 
     /// <summary>
-    /// Leaving clears destory, so a pending destoryIt call does nothing.
+    /// Leaving clears destory, so a pending destoryIt call only ends the round and keeps the rock.
     /// </summary>
     void OnCollisionExit(Collision collision)
     {
@@ -37,9 +37,9 @@ public class rockCrushing : MonoBehaviour
     }
     public void destoryIt()
     {
+        once = false;
         if (destory)
         {
-            once = false;
             reference.gameObject.SetActive(false);
             particle.SetActive(false);
             count++;

@@ -46,16 +46,27 @@ public class BuildingTests : SceneTest
         Assert.True(manager.levelCompletePanel.activeSelf);
     }
 
-    [Fact]
-    public void ABrickDroppedFarFromItsSlotGoesBackToTheStack()
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void AMissedPieceGoesBackToItsStackAndCanBeTakenAgainToFinishTheLevel(bool touch)
     {
         GameManager manager = Manager();
         PlacingBricks bricks = Bricks(manager);
         Run(0.1f);
-        Drag(new Vector3(-3, -1, 0), new Vector3(-3, 6, 0), touch: false);
+        Drag(new Vector3(-3, -1, 0), new Vector3(-3, 6, 0), touch);
         Run(2f);
         Assert.Equal(0, bricks.counter);
         Assert.False(manager.levelCompletePanel.activeSelf);
         Assert.True(bricks.brickStack.GetComponent<DOTweenAnimation>().tween.IsPlaying());
+
+        Drag(new Vector3(-3, -1, 0), new Vector3(0, 1, 0), touch);
+        Run(2f);
+        Drag(new Vector3(3, -1, 0), new Vector3(3, 7, 0), touch);
+        Run(2f);
+        Assert.Equal(1, bricks.counter);
+        Drag(new Vector3(3, -1, 0), new Vector3(0, 2, 0), touch);
+        Run(2f);
+        Assert.True(manager.levelCompletePanel.activeSelf);
     }
 }

@@ -301,18 +301,24 @@ public class LevelFlowTests : SceneTest
     [InlineData(0)]
     [InlineData(1)]
     [InlineData(2)]
-    public void TheAreaTaskOfTheStoredLevelShowsAndCompletingItRaisesTheLevel(int area)
+    public void TheAreaTaskOfTheStoredLevelShowsAndTheLoadAfterTheFourthShowsTheFirst(int area)
     {
-        PlayerPrefs.SetInt(Areas[area], 2);
-        TaskTracker[] tasks = Enumerable.Range(1, 4).Select(i => Add<TaskTracker>(Obj("Task " + i), t =>
+        Func<TaskTracker[]> load = () =>
         {
-            t.currentTask = i;
-            t.onStart.AddListener(Check(t, area));
-        })).ToArray();
-        Engine.Frame();
-        Assert.Equal(new[] { false, true, false, false }, tasks.Select(t => t.gameObject.activeSelf));
-        Complete(tasks[1], area)();
-        Assert.Equal(3, PlayerPrefs.GetInt(Areas[area], 1));
+            TaskTracker[] tasks = Enumerable.Range(1, 4).Select(i => Add<TaskTracker>(Obj("Task " + i), t =>
+            {
+                t.currentTask = i;
+                t.onStart.AddListener(Check(t, area));
+            })).ToArray();
+            Engine.Frame();
+            return tasks;
+        };
+        PlayerPrefs.SetInt(Areas[area], 4);
+        TaskTracker[] first = load();
+        Assert.Equal(new[] { false, false, false, true }, first.Select(t => t.gameObject.activeSelf));
+        Complete(first[3], area)();
+        Assert.Equal(5, PlayerPrefs.GetInt(Areas[area], 1));
+        Assert.Equal(new[] { true, false, false, false }, load().Select(t => t.gameObject.activeSelf));
     }
 
     [Fact]

@@ -78,7 +78,7 @@ public class SceneEffectTests : SceneTest
     }
 
     [Fact]
-    public void ARockThatStaysIsCrushedAfterSixSecondsAndRevealsTheNextSet()
+    public void ARockThatStaysIsCrushedAfterSixSecondsEvenAfterOneLeftAndRevealsTheNextSet()
     {
         rockCrushing c = Add<rockCrushing>(Obj(), r =>
         {
@@ -93,12 +93,12 @@ public class SceneEffectTests : SceneTest
         int n = 0;
         c.OnDestroyEvent.AddListener(() => n++);
         GameObject[] sets = { c.rockSet_1, c.rockSet_2, c.rockSet_3 };
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < 4; i++)
         {
             GameObject r = Box(Obj(tag: "Rock", at: Vector3.one * 5));
             DOTweenAnimation a = Add<DOTweenAnimation>(r, x => x.autoPlay = false);
             Move(r, Vector3.zero);
-            Assert.True(a.tween.IsPlaying() && c.particle.activeSelf && sets[i].activeSelf);
+            Assert.True(a.tween.IsPlaying() && c.particle.activeSelf && (i == 3 || sets[i].activeSelf));
             if (i == 2)
             {
                 Move(r, Vector3.one * 5);
@@ -107,7 +107,7 @@ public class SceneEffectTests : SceneTest
             Run(5.9f);
             Assert.True(r.activeSelf);
             Run(0.2f);
-            Assert.True(r.activeSelf == (i == 2) && !c.particle.activeSelf && n == (i < 2 ? i + 1 : 2));
+            Assert.True(r.activeSelf == (i == 2) && !c.particle.activeSelf && n == (i < 2 ? i + 1 : i));
         }
     }
 
