@@ -99,8 +99,8 @@ public class Buildozer : MonoBehaviour
     public void LoadFront(GameObject other)
     {
         // The load flag allows one load at a time, and a new load is accepted only after an
-        // unload.
-        if (!load)
+        // unload. isStart also turns away a second pickup while the lift is still animating.
+        if (!load && !isStart)
         {
             gameObject.GetComponent<RCC_CarControllerV3>().canControl = false;
             handMesh.SetActive(true);
@@ -126,7 +126,8 @@ public class Buildozer : MonoBehaviour
     }
     public void UnloadFront()
     {
-        if (load)
+        // isStart is cleared as an unload starts, so a second call during the tip is ignored.
+        if (load && isStart)
         {
             // The count drops as soon as an unload starts, before the hand finishes tipping, so
             // the level checks below see the new value.
@@ -144,7 +145,8 @@ public class Buildozer : MonoBehaviour
                 a.transform.localPosition = new Vector3(0f, 0f, .85f);
                 Destroy(a, 5f);
                 handMesh.SetActive(false);
-                // Six seconds later, Normal puts the blade and hand back to zero rotation.
+                // Six seconds later, Normal puts the blade and hand back to zero rotation unless a
+                // new load has started.
                 StartCoroutine(Normal());
                 load = false;
                 if (Preferences.Instance.Level == 1)
@@ -219,6 +221,10 @@ public class Buildozer : MonoBehaviour
     public IEnumerator Normal()
     {
         yield return new WaitForSeconds(6f);
+        if (isStart)
+        {
+            yield break;
+        }
         front.transform.DOLocalRotate(new Vector3(0f, 0f, 0f), 2f, RotateMode.Fast);
         hand.transform.DOLocalRotate(new Vector3(0f, 0f, 0f), 2f, RotateMode.Fast);
     }

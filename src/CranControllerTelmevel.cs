@@ -69,11 +69,11 @@ public class CranControllerTelmevel : MonoBehaviour
             switch (StateScroll)
             {
                 case (1):
-                    // This return leaves the whole FixedUpdate. At either extension limit, the
-                    // rope step below is skipped for as long as that button is held.
+                    // At either extension limit only the switch is left, so the rope step below
+                    // still runs while that button is held.
                     if (scrollPart.transform.localPosition.z >= 55.86)
                     {
-                        return;
+                        break;
                     }
                     // Translate moves along local forward at 5 units per second. The limits are
                     // checked on local z, between 4 and 55.86.
@@ -82,7 +82,7 @@ public class CranControllerTelmevel : MonoBehaviour
                 case (-1):
                     if (scrollPart.transform.localPosition.z <= 4f)
                     {
-                        return;
+                        break;
                     }
                     scrollPart.transform.Translate(-Vector3.forward * Time.deltaTime * 5f);
                     break;

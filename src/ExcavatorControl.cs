@@ -76,9 +76,10 @@ public class ExcavatorControl : MonoBehaviour
 
 
         }
-        else if (other.gameObject.name == "Thrower")
+        else if (other.gameObject.name == "Thrower" && picked)
         {
-            
+            // Only a carried load is dropped, and the bucket is free to pick again.
+            picked = false;
             DropSand();
         }
         // This is a separate if, not an else, so it is checked even after a pick or a drop.

@@ -44,6 +44,9 @@ public class Hook : MonoBehaviour
                     {
 
                     });
+                    // Released once placed, so it stays at placingObjPos and the next pick is
+                    // child 0 again.
+                    gameObject.transform.GetChild(0).transform.parent = null;
 
                 });
 

@@ -78,7 +78,9 @@ public class Loading : MonoBehaviour
     {
         Time.timeScale = 1;
         load.fillAmount = 0;
-        // Activation is not held here, so the scene switches once it is loaded.
+        // A held load stalls every load queued after it, so the one from Start is let in first.
+        // Activation is not held here, so the new scene switches in once it is loaded.
+        async.allowSceneActivation = true;
         async = SceneManager.LoadSceneAsync(level);
     }
 

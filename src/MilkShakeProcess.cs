@@ -98,7 +98,8 @@ public class MilkShakeProcess : MonoBehaviour
         // and this class never sets it false.
         if (activeTouch)
         {
-            if (Input.GetMouseButtonDown(0))
+            // A touch is left to the touch block below, though Unity also reports it as a mouse.
+            if (Input.touchCount == 0 && Input.GetMouseButtonDown(0))
             {
                 Ray screenRay = GenerateMouseRay();
                 RaycastHit hit;
@@ -137,8 +138,7 @@ public class MilkShakeProcess : MonoBehaviour
 
 
         // Touch input also builds its ray from Input.mousePosition, which Unity fills from the
-        // first touch when mouse simulation is on. A touch that Unity also reports as a mouse
-        // click can run both blocks in the same frame.
+        // first touch when mouse simulation is on.
         if(activeTouch) 
         {
             if (Input.touchCount > 0)

@@ -132,8 +132,12 @@ public class MobileCran : MonoBehaviour {
 		switch(StateLBow)
 		{
 			case 1:
-                    // Extending has no upper limit; the rod scale grows by 0.05 per physics step
-                    // for as long as the state is 1.
+                    // The rod scale grows by 0.05 per physics step up to maxLBow.
+                    if (yAxis >= maxLBow)
+                    {
+                        break;
+                    }
+
                     yAxis += 0.05f;
 
                     float value = Mathf.Abs(0 - yAxis);
@@ -145,8 +149,8 @@ public class MobileCran : MonoBehaviour {
 			case -1:
                 if (yAxis <= 0.3210275f)
                 {
-                    // These early returns also skip the hook handling below for this step.
-                    return;
+                    // Leaves only the switch, so the hook handling below still runs.
+                    break;
                 }
 
                 yAxis -= 0.05f;

@@ -58,7 +58,8 @@ public class MobileTowerCrane : MonoBehaviour {
             hook.transform.position = followPoint.transform.position;
             hook.transform.rotation = followPoint.transform.rotation;
 
-            rope.transform.rotation = new Quaternion(0, rope.transform.rotation.y, 0, 0);
+            // The rope hangs straight down and keeps only its yaw.
+            rope.transform.rotation = Quaternion.Euler(0, rope.transform.eulerAngles.y, 0);
 
             switch (StateBody)
             {

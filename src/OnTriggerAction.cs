@@ -200,8 +200,8 @@ public class OnTriggerAction : MonoBehaviour
             On_Trigger_Exit.Invoke();
         }
 
-        // Runs for any exiting collider, tag or not, and throws if it has no DOTweenAnimation.
-        if (playOtherTween)
+        // Runs for any exiting collider that has a DOTweenAnimation, tag or not.
+        if (playOtherTween && other.GetComponent<DOTweenAnimation>())
             other.GetComponent<DOTweenAnimation>().DOPlay();
     }
 

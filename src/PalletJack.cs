@@ -158,10 +158,11 @@ public class PalletJack : MonoBehaviour
                 myObject.transform.DOMove(loaderPlacePos.transform.position, 1f)
                     .OnComplete(() => {
 
-                        // Levels 9 and 3 keep the jack in control after loading; other levels
-                        // switch to the loader.
+                        // Levels 9 and 3 keep the jack in control after loading, free to pick the
+                        // next load; other levels switch to the loader.
                         if(Preferences.Instance.Level == 9 || Preferences.Instance.Level == 3)
                         {
+                            picked = false;
                         }
                         else
                         {

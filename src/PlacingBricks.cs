@@ -81,7 +81,7 @@ public class PlacingBricks : MonoBehaviour
     /// </summary>
     void InatilizeItems()
     {
-        if (counter < placingPositionsAnim.Length)
+        if (counter < placingPositions.Length)
         {
 
             if (placingPositionsAnim[counter].name == "Brick")
@@ -117,11 +117,14 @@ public class PlacingBricks : MonoBehaviour
 
     void Update()
     {
-        // Touch input. The mouse block further down repeats the same logic for mouse play.
+        // Touch input. The mouse block further down repeats the same logic for mouse play and
+        // skips frames with a touch, which Unity also reports as a simulated mouse.
         if (Input.touchCount > 0)
         {
             if (Input.GetTouch(0).phase == TouchPhase.Began)
             {
+                // A piece dropped with no drag frame counts as far from the slot.
+                distance = Mathf.Infinity;
 
 
 
@@ -276,8 +279,9 @@ public class PlacingBricks : MonoBehaviour
        
 
 
-        if (Input.GetMouseButtonDown(0))
+        if (Input.touchCount == 0 && Input.GetMouseButtonDown(0))
         {
+            distance = Mathf.Infinity;
 
       
 
@@ -341,7 +345,7 @@ public class PlacingBricks : MonoBehaviour
 
         }
 
-        else if (Input.GetMouseButton(0) && gObj)
+        else if (Input.touchCount == 0 && Input.GetMouseButton(0) && gObj)
         {
             distance = Vector3.Distance(gObj.transform.position, placingPositions[counter].position);
 
@@ -357,7 +361,7 @@ public class PlacingBricks : MonoBehaviour
             
         }
 
-        else if (Input.GetMouseButtonUp(0) && gObj)
+        else if (Input.touchCount == 0 && Input.GetMouseButtonUp(0) && gObj)
         {
             brickStack.GetComponent<BoxCollider>().enabled = false;
             cementStack.GetComponent<BoxCollider>().enabled = false;

@@ -155,7 +155,9 @@ public class PlacingItems : MonoBehaviour
 
                         itemPos2[counter].transform.gameObject.SetActive(false);
 
-                        // The placed item is released, not destroyed, and stays at its slot.
+                        // The placed item is released, not destroyed, and stays at its slot; with its
+                        // collider off it can no longer be picked.
+                        gObj.GetComponent<BoxCollider>().enabled = false;
                         gObj = null;
                         counter++;
                         // The next item becomes pickable after 3 seconds.
@@ -253,6 +255,7 @@ public class PlacingItems : MonoBehaviour
                     gObj.transform.DOScale(itemPos2[counter].localScale, 1f);
                     itemPos2[counter].transform.gameObject.SetActive(false);
 
+                    gObj.GetComponent<BoxCollider>().enabled = false;
                     gObj = null;
                     counter++;
                     Invoke("InatializeDragObjs", 3f);

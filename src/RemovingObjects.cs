@@ -20,8 +20,8 @@ public class RemovingObjects : MonoBehaviour
     {
 
         // Removes obj's first child every AttackRate seconds from 2 seconds of game time on,
-        // whether or not isPressed is set.
-        if (Time.time > NextAttack )
+        // whether or not isPressed is set, until none is left.
+        if (Time.time > NextAttack && obj.transform.childCount > 0)
         {
 
         

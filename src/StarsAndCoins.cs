@@ -105,7 +105,7 @@ public class StarsAndCoins : MonoBehaviour
                     break;
             }
         }
-        destination1.transform.DOScale(Vector3.one, 0.1f);
+        destination2.transform.DOScale(Vector3.one, 0.1f);
         object_2.GetComponent<Image>().enabled = false;
         object_2.GetComponent<RectTransform>().localPosition = obj_2_IntPos;
         gameObject.SetActive(false);

@@ -65,9 +65,8 @@ public class TaskHandler : MonoBehaviour
         // The float casts avoid integer division, so counter 3 of numToDo 4 gives 0.75. A numToDo
         // of 0 gives a non-finite fill.
         progressBar.fillAmount = (float)counter / (float)numToDo;
-        // && binds before ||, so once guards only the overshoot case. Landing exactly on numToDo
-        // always schedules the call.
-        if (counter == numToDo || counter>numToDo && !once)
+        // once lets the call be scheduled only the first time counter reaches numToDo.
+        if (counter >= numToDo && !once)
         {
             once = true;
             // Invoked by name after levelCompCallTime seconds (2 by default), so renaming

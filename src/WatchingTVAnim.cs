@@ -20,7 +20,10 @@ public class WatchingTVAnim : MonoBehaviour {
         directionalLight.GetComponent<Light>().intensity = 0.1f;
         Invoke("OnPhoneCall", 7f);
         Invoke("ActiveMyMobile", 8f);
-        mySource.PlayOneShot(tvSound, 0.2f);
+        // Played as the source's clip, since loop has no effect on a one-shot.
+        mySource.clip = tvSound;
+        mySource.volume *= 0.2f;
+        mySource.Play();
         mySource.loop = true;     
     }
 

@@ -74,6 +74,7 @@ public class WellConstruction : MonoBehaviour
             {
                 StartCoroutine(WaitForComplete());
                 placingPrefab.SetActive(false);
+                return;
             }
         }
         else if (Preferences.Instance.Level == 7)
@@ -82,6 +83,7 @@ public class WellConstruction : MonoBehaviour
             {
                 StartCoroutine(WaitForComplete());
                 placingPrefab.SetActive(false);
+                return;
             }
         }
         // Each step removes 1/total of the remaining scale, not of the original. With total 4 and

@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.Events;
 using DG.Tweening;
+using UnityEngine.Serialization;
 
 public class rockCrushing : MonoBehaviour
 {
@@ -9,7 +10,10 @@ public class rockCrushing : MonoBehaviour
     public GameObject particle;
     GameObject reference;
     int count, count_1;
-    public UnityEvent OnTriggerEnt, OnTriggerExit, OnDestroyEvent;
+    public UnityEvent OnTriggerEnt, OnDestroyEvent;
+    // Renamed from OnTriggerExit, which is now the exit message; the old name keeps its wiring.
+    [FormerlySerializedAs("OnTriggerExit")]
+    public UnityEvent OnTriggerExt;
 
     public GameObject rockSet_1, rockSet_2, rockSet_3;
 
@@ -23,15 +27,16 @@ public class rockCrushing : MonoBehaviour
     }
 
     /// <summary>
-    /// Leaving clears destory, so a pending destoryIt call only ends the round and keeps the rock.
+    /// Leaving the trigger clears destory, so a pending destoryIt call only ends the round and
+    /// keeps the rock.
     /// </summary>
-    void OnCollisionExit(Collision collision)
+    void OnTriggerExit(Collider collision)
     {
         if (collision.gameObject.tag == Tag)
         {
             collision.gameObject.GetComponent<DOTweenAnimation>().DOPause();
             particle.SetActive(false);
-            OnTriggerExit.Invoke();
+            OnTriggerExt.Invoke();
             destory = false;
         }
     }

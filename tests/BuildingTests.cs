@@ -54,6 +54,8 @@ public class BuildingTests : SceneTest
         GameManager manager = Manager();
         PlacingBricks bricks = Bricks(manager);
         Run(0.1f);
+        Drag(new Vector3(-3, -1, 0), new Vector3(0, 1, 0), touch, moved: false);
+        Run(2f);
         Drag(new Vector3(-3, -1, 0), new Vector3(-3, 6, 0), touch);
         Run(2f);
         Assert.Equal(0, bricks.counter);

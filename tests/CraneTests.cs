@@ -115,6 +115,7 @@ public class CraneTests : SceneTest
             c.minBody = -10;
             c.maxBody = 10;
             c.cranRod = Rope(0.3210275f);
+            c.maxLBow = 2;
             c.rope = Rope(0.3766888f);
             c.hookParent = Obj("HookParent");
             c.hook = Obj("Hook");
@@ -175,6 +176,7 @@ public class CraneTests : SceneTest
         Near(10, Yaw(c.body), 0.4f);
         Run(1.8f);
         Near(1.0337f, c.rope.transform.localScale.y, 0.01f);
+        Near(2, c.cranRod.transform.localScale.y, 0.05f);
         c.StateBody = c.StateLBow = -1;
         c.UpPointerDown();
         Run(8);
@@ -280,9 +282,12 @@ public class CraneTests : SceneTest
     {
         GameManager m = Manager();
         MobileTowerCrane c = Tower(1);
+        c.rope.transform.eulerAngles = new Vector3(10, 30, 0);
         c.StateBody = c.StateLBow = c.StateExtexShrink = 1;
         c.DownUpStat = -1;
         Run(0.06f);
+        Assert.Equal(0, A(c.rope.transform.eulerAngles.x), 3);
+        Assert.Equal(30, c.rope.transform.eulerAngles.y, 3);
         Assert.True(c.operatingControls.activeSelf);
         Assert.Equal(1.2f, Yaw(c.body), 3);
         Assert.Equal(0.9f, A(c.lBow.localEulerAngles.z), 3);
@@ -349,6 +354,9 @@ public class CraneTests : SceneTest
         Assert.False(drop.activeSelf);
         Assert.Equal(h.placingObjPos.position, load.transform.position);
         Assert.Equal(h.placingObjPos.eulerAngles, load.transform.eulerAngles);
+        h.transform.position = new Vector3(0, 20, 0);
+        Engine.Frame();
+        Assert.Equal(h.placingObjPos.position, load.transform.position);
     }
 
     [Fact]

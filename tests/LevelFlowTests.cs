@@ -169,7 +169,7 @@ public class LevelFlowTests : SceneTest
         Loading l = Loader(Bar());
         Engine.Frame();
         l.OnClick("Menu");
-        Run(0.4f);
+        Run(0.8f);
         Assert.Equal("Menu", ActiveScene);
         Loading.startDialog();
         Assert.True(Handheld.activityIndicatorShown);

@@ -58,25 +58,34 @@ public abstract class SceneTest
 
     protected static void Level(int level) => Preferences.Instance.Level = level;
 
-    /// <summary>Drags from one world point to another by touch or with the mouse, then lets go.</summary>
-    protected static void Drag(Vector3 from, Vector3 to, bool touch)
+    /// <summary>
+    /// Drags from one world point to another by touch or with the mouse, then lets go; with moved
+    /// false it lets go at once, with no drag frame.
+    /// </summary>
+    protected static void Drag(Vector3 from, Vector3 to, bool touch, bool moved = true)
     {
         if (touch)
         {
             Input.SetTouch(TouchPhase.Began, OnScreen(from));
             Engine.Frame();
-            Input.SetTouch(TouchPhase.Moved, OnScreen(to));
-            Engine.Frame();
-            Input.SetTouch(TouchPhase.Moved, OnScreen(to));
-            Engine.Frame();
+            if (moved)
+            {
+                Input.SetTouch(TouchPhase.Moved, OnScreen(to));
+                Engine.Frame();
+                Input.SetTouch(TouchPhase.Moved, OnScreen(to));
+                Engine.Frame();
+            }
             Input.SetTouch(TouchPhase.Ended, OnScreen(to));
         }
         else
         {
             Input.MouseDown(OnScreen(from));
             Engine.Frame();
-            Input.MouseMove(OnScreen(to));
-            Run(0.1f);
+            if (moved)
+            {
+                Input.MouseMove(OnScreen(to));
+                Run(0.1f);
+            }
             Input.MouseUp(OnScreen(to));
         }
         Engine.Frame();

@@ -89,7 +89,7 @@ public class SceneEffectTests : SceneTest
             r.rockSet_3 = Hidden();
         });
         Add<Rigidbody>(c.gameObject);
-        Add<SphereCollider>(Box(c.gameObject, true));
+        Box(c.gameObject, true);
         int n = 0;
         c.OnDestroyEvent.AddListener(() => n++);
         GameObject[] sets = { c.rockSet_1, c.rockSet_2, c.rockSet_3 };

@@ -95,16 +95,18 @@ public class VehicleTests : SceneTest
         Assert.False(d.silencerParticles.activeSelf);
 
         d.LoadFront(loads[0]);
+        d.LoadFront(loads[1]);
         Assert.True(d.handMesh.activeSelf);
         Run(1f);
         Assert.Equal(20, A(d.front.transform.localEulerAngles.x), 1);
         Run(3.6f);
         Assert.Equal(-55, A(d.hand.transform.localEulerAngles.x), 1);
         Assert.True(car.canControl);
-        Assert.True(loads[0] == null);
+        Assert.True(loads[0] == null && loads[1] != null);
         d.LoadFront(loads[1]);
         Assert.True(car.canControl);
 
+        d.UnloadFront();
         d.UnloadFront();
         Assert.Equal(16, d.totalObjects);
         Run(2.1f);
@@ -192,6 +194,14 @@ public class VehicleTests : SceneTest
         Assert.False(e.sandInhand.activeSelf);
         Assert.Equal(1.3f, e.loaderSand.transform.localScale.y, 3);
         Assert.Equal(1, drops);
+        thrower.transform.position = Vector3.up * 50;
+        Engine.Frame();
+        thrower.transform.position = Vector3.zero;
+        GameObject load = Load(true);
+        load.transform.position = Vector3.zero;
+        Run(0.1f);
+        Assert.Equal(1, drops);
+        Assert.Equal(e.pickObjectsParent.transform, load.transform.parent);
         bin.transform.position = Vector3.zero;
         Engine.Frame();
         Assert.True(bin == null);
@@ -416,5 +426,9 @@ public class VehicleTests : SceneTest
         Assert.Equal(p.loaderPlacePos.transform.position, load.transform.position);
         Run(2.1f);
         Assert.Equal(hands, Rcc(p.loader).canControl);
+        GameObject next = Load();
+        next.transform.position = p.transform.position;
+        Run(0.1f);
+        Assert.Equal(!hands, next == p.myObject);
     }
 }

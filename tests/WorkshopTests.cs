@@ -113,6 +113,7 @@ public class WorkshopTests : SceneTest
         Assert.False(gm.levelCompletePanel.activeSelf);
         Run(0.04f);
         Assert.True(gm.levelCompletePanel.activeSelf);
+        Assert.Equal(180 + last, well.transform.childCount);
     }
 
     [Fact]
@@ -171,6 +172,7 @@ public class WorkshopTests : SceneTest
         Assert.False(p.itemPos2[1].gameObject.activeSelf);
         for (int i = 0; i < 2; i++)
         {
+            Drag(p.itemPos2[0].position, p.itemPos2[1].position, touch: true);
             Drag(p.itemsToPick2[i].transform.position, new Vector3(-7, 5 * i, 30), touch: i == 0);
             Assert.False(p.dragHands.activeSelf);
             Run(1f);

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's devices: Input (mouse and touch, set from code one frame at a
-// time, a touch also moving mousePosition as on a phone), Screen, Camera with a perspective
+// time, a touch also reported as the left mouse button as on a phone), Screen, Camera with a perspective
 // projection on that fixed screen, and Handheld's activity indicator.
 using System;
 
@@ -44,11 +44,17 @@ namespace UnityEngine
             up = true;
         }
 
-        /// <summary>Device stand-in: one finger in the given phase at pos for the next frame.</summary>
+        /// <summary>
+        /// Device stand-in: one finger in the given phase at pos for the next frame, also reported
+        /// as the left mouse button, as Unity does with its default simulateMouseWithTouches.
+        /// </summary>
         public static void SetTouch(TouchPhase phase, Vector2 pos)
         {
             touches = new[] { new Touch { phase = phase, position = pos } };
             mouse = pos;
+            down = phase == TouchPhase.Began;
+            held = phase != TouchPhase.Ended;
+            up = phase == TouchPhase.Ended;
         }
 
         internal static void EndFrame()

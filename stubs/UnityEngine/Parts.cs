@@ -42,9 +42,12 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
+        public AudioClip clip { get; set; }
+        public float volume { get; set; } = 1f;
         public bool loop { get; set; }
         public bool isPlaying { get; private set; }
 
+        public void Play() => isPlaying = true;
         public void PlayOneShot(AudioClip clip, float volumeScale = 1f) => isPlaying = true;
         public void Stop() => isPlaying = false;
     }
@@ -139,5 +142,14 @@ namespace UnityEngine
         public Type m_Type0;
 
         public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
+    }
+}
+
+namespace UnityEngine.Serialization
+{
+    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
+    public class FormerlySerializedAsAttribute : Attribute
+    {
+        public FormerlySerializedAsAttribute(string oldName) { }
     }
 }

@@ -79,21 +79,26 @@ namespace UnityEngine.SceneManagement
             return op;
         }
 
-        /// <summary>Each frame a load gets 0.05 nearer to 0.9, and the scene comes in once let in.</summary>
+        /// <summary>
+        /// Each frame the first load gets 0.05 nearer to 0.9, and its scene comes in once let in.
+        /// Later loads wait behind it, as Unity's queue stalls while a load's activation is held.
+        /// </summary>
         internal static void Update()
         {
-            foreach (AsyncOperation op in loads.ToArray())
+            if (loads.Count == 0)
             {
-                if (op.progress < 0.9f)
-                {
-                    op.progress = Mathf.MoveTowards(op.progress, 0.9f, 0.05f);
-                }
-                else if (op.allowSceneActivation)
-                {
-                    op.progress = 1f;
-                    active = op.sceneName;
-                    loads.Remove(op);
-                }
+                return;
+            }
+            AsyncOperation op = loads[0];
+            if (op.progress < 0.9f)
+            {
+                op.progress = Mathf.MoveTowards(op.progress, 0.9f, 0.05f);
+            }
+            else if (op.allowSceneActivation)
+            {
+                op.progress = 1f;
+                active = op.sceneName;
+                loads.Remove(op);
             }
         }
 
