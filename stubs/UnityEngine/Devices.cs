@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's devices: Input (mouse and touch, set from code one frame at a
-// time, a touch also reported as the left mouse button as on a phone), Screen, Camera with a perspective
-// projection on that fixed screen, and Handheld's activity indicator.
+// time, a touch also reported as the left mouse button as on a phone), Screen, Camera with a
+// perspective projection on that fixed screen, and Handheld's activity indicator.
 using System;
 
 namespace UnityEngine
