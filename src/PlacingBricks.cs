@@ -44,18 +44,18 @@ public class PlacingBricks : MonoBehaviour
 
     Ray GenerateMouseRay()
     {
-        Vector3 mousePosFar = new Vector3(Input.mousePosition.x,
+        Vector3 mousePosNear = new Vector3(Input.mousePosition.x,
             Input.mousePosition.y, Camera.main.nearClipPlane);
 
-        Vector3 mousePosNear = new Vector3(Input.mousePosition.x,
+        Vector3 mousePosFar = new Vector3(Input.mousePosition.x,
             Input.mousePosition.y, Camera.main.farClipPlane);
 
-        Vector3 mousePosF = Camera.main.ScreenToWorldPoint(mousePosFar);
         Vector3 mousePosN = Camera.main.ScreenToWorldPoint(mousePosNear);
+        Vector3 mousePosF = Camera.main.ScreenToWorldPoint(mousePosFar);
 
         // The ray starts at the pointer's point on the near clip plane and aims at its point on
         // the far clip plane, so Physics.Raycast returns the first collider under the pointer.
-        Ray mr = new Ray(mousePosF, mousePosN - mousePosF);
+        Ray mr = new Ray(mousePosN, mousePosF - mousePosN);
         return mr;
     }
     void Start()
