@@ -27,7 +27,7 @@ public class CranControllerTelmevel : MonoBehaviour
     public int DownUpStat = 0;
     private bool moveDown;
     private bool moveUp;
-    private float yAxis = 9f;
+    private float ropeScale = 9f;
     // Start is called before the first frame update
     void Start()
     {
@@ -92,22 +92,22 @@ public class CranControllerTelmevel : MonoBehaviour
             {
                 // State 1 shortens the rope's y scale by 0.05 per fixed step, down to 0.1. State
                 // -1 lengthens it up to about 10.6. It starts at 9.
-                if (yAxis <= .1f)
+                if (ropeScale <= .1f)
                 {
                     return;
                 }
-                yAxis -= .05f;
-                float y = Mathf.Abs(0 - yAxis);
+                ropeScale -= .05f;
+                float y = Mathf.Abs(0 - ropeScale);
                 rope.transform.localScale = new Vector3(rope.transform.localScale.x, y, rope.transform.localScale.z);
             }
             if (DownUpStat == -1)
             {
-                if (yAxis >= 10.615590f)
+                if (ropeScale >= 10.615590f)
                 {
                     return;
                 }
-                yAxis += .05f;
-                float y = Mathf.Abs(0 - yAxis);
+                ropeScale += .05f;
+                float y = Mathf.Abs(0 - ropeScale);
                 rope.transform.localScale = new Vector3(rope.transform.localScale.x, y, rope.transform.localScale.z);
 
             }

@@ -79,8 +79,8 @@ public class MobileCran : MonoBehaviour {
         }
 	}
 
-    float yAxis = 0.3210275f;
-    float yAxis1 = 0.3766888f;
+    float rodScale = 0.3210275f;
+    float ropeScale = 0.3766888f;
     bool moveUp;
     bool moveDown;
 	
@@ -133,29 +133,29 @@ public class MobileCran : MonoBehaviour {
 		{
 			case 1:
                     // The rod scale grows by 0.05 per physics step up to maxLBow.
-                    if (yAxis >= maxLBow)
+                    if (rodScale >= maxLBow)
                     {
                         break;
                     }
 
-                    yAxis += 0.05f;
+                    rodScale += 0.05f;
 
-                    float value = Mathf.Abs(0 - yAxis);
+                    float value = Mathf.Abs(0 - rodScale);
 
 				cranRod.transform.localScale = new Vector3(cranRod.transform.localScale.x, value, cranRod.transform.localScale.z);
 
                 break;
 
 			case -1:
-                if (yAxis <= 0.3210275f)
+                if (rodScale <= 0.3210275f)
                 {
                     // Leaves only the switch, so the hook handling below still runs.
                     break;
                 }
 
-                yAxis -= 0.05f;
+                rodScale -= 0.05f;
 
-                float value1 = Mathf.Abs(0 - yAxis);
+                float value1 = Mathf.Abs(0 - rodScale);
 
                 cranRod.transform.localScale = new Vector3(cranRod.transform.localScale.x, value1, cranRod.transform.localScale.z);
 
@@ -165,14 +165,14 @@ public class MobileCran : MonoBehaviour {
         if(DownUpStat == -1)
         {
             // The rope never shortens below 0.1, stepping 0.01 per physics step.
-            if(yAxis1 <= 0.1f)
+            if(ropeScale <= 0.1f)
             {
                 return;
             }
 
-            yAxis1 -= 0.01f;
+            ropeScale -= 0.01f;
 
-            float value2 = Mathf.Abs(0 - yAxis1);
+            float value2 = Mathf.Abs(0 - ropeScale);
 
             rope.transform.localScale = new Vector3(rope.transform.localScale.x, value2, rope.transform.localScale.z);
         }
@@ -188,14 +188,14 @@ public class MobileCran : MonoBehaviour {
             else
             {
                 // The rope lengthens to at most about 1.034.
-                if (yAxis1 >= 1.033676f)
+                if (ropeScale >= 1.033676f)
                 {
                     return;
                 }
 
-                yAxis1 += 0.01f;
+                ropeScale += 0.01f;
 
-                float value3 = Mathf.Abs(0 - yAxis1);
+                float value3 = Mathf.Abs(0 - ropeScale);
 
                 rope.transform.localScale = new Vector3(rope.transform.localScale.x, value3, rope.transform.localScale.z);
             }

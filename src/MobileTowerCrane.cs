@@ -40,7 +40,7 @@ public class MobileTowerCrane : MonoBehaviour {
         }
     }
 
-    float yAxis = 0.005611429f;
+    float ropeScale = 0.005611429f;
 
     void OnTriggerEnter(Collider other)
     {
@@ -162,28 +162,28 @@ public class MobileTowerCrane : MonoBehaviour {
             {
                 // Rope scale stays between about 0.0056 and 0.0165, moving 0.0001 per physics
                 // step, roughly 110 steps end to end.
-                if (yAxis <= 0.005611429f)
+                if (ropeScale <= 0.005611429f)
                 {
                     return;
                 }
 
-                yAxis -= 0.0001f;
+                ropeScale -= 0.0001f;
 
-                float value1 = Mathf.Abs(0 - yAxis);
+                float value1 = Mathf.Abs(0 - ropeScale);
 
                 rope.transform.localScale = new Vector3(rope.transform.localScale.x, value1, rope.transform.localScale.z);
             }
 
             if (DownUpStat == -1)
             {
-                if (yAxis >= 0.01652665f)
+                if (ropeScale >= 0.01652665f)
                 {
                     return;
                 }
 
-                yAxis += 0.0001f;
+                ropeScale += 0.0001f;
 
-                float value1 = Mathf.Abs(0 - yAxis);
+                float value1 = Mathf.Abs(0 - ropeScale);
 
                 rope.transform.localScale = new Vector3(rope.transform.localScale.x, value1, rope.transform.localScale.z);
             }
