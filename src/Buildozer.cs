@@ -108,8 +108,8 @@ public class Buildozer : MonoBehaviour
             isStart = true;
             // Load particles spawn at the object's position. The object is destroyed 1 s later, so
             // the pickup has time to show.
-            GameObject a = Instantiate(loadParticles, other.transform.position, Quaternion.identity);
-            Destroy(a, 5f);
+            GameObject particles = Instantiate(loadParticles, other.transform.position, Quaternion.identity);
+            Destroy(particles, 5f);
             Destroy(other.gameObject, 1f);
             front.transform.DOLocalRotate(new Vector3(frontAngleMax, 0f, 0f), 1f, RotateMode.Fast).OnComplete(() => {
 
@@ -138,12 +138,12 @@ public class Buildozer : MonoBehaviour
             hand.transform.DOLocalRotate(new Vector3(handAngleMax, 0f, 0f), 2f, RotateMode.Fast).OnComplete(() =>
             {
                 gameObject.GetComponent<RCC_CarControllerV3>().canControl = true;
-                GameObject a = Instantiate(unloadParticles, hand.transform.position, hand.transform.rotation);
+                GameObject particles = Instantiate(unloadParticles, hand.transform.position, hand.transform.rotation);
                 // Parented to the hand, 0.85 units along its local z, so the particles follow the
                 // hand.
-                a.transform.parent = hand.transform;
-                a.transform.localPosition = new Vector3(0f, 0f, .85f);
-                Destroy(a, 5f);
+                particles.transform.parent = hand.transform;
+                particles.transform.localPosition = new Vector3(0f, 0f, .85f);
+                Destroy(particles, 5f);
                 handMesh.SetActive(false);
                 // Six seconds later, Normal puts the blade and hand back to zero rotation unless a
                 // new load has started.

@@ -21,12 +21,12 @@ public class Bullet : MonoBehaviour
         // Only PickAble objects react to a hit. The bullet itself is left in place.
         if (other.gameObject.tag == "PickAble")
         {
-            GameObject obj = Instantiate(breakWallPrefab, other.transform.position,Quaternion.identity );
-            GameObject obj2 = Instantiate(blastPrefab, other.transform.position, Quaternion.identity);
+            GameObject breakWall = Instantiate(breakWallPrefab, other.transform.position,Quaternion.identity );
+            GameObject blast = Instantiate(blastPrefab, other.transform.position, Quaternion.identity);
             // Break and blast effects are cleaned up after 5 s and 6 s. The target is removed at
             // once.
-            Destroy(obj, 5f);
-            Destroy(obj2, 6f);
+            Destroy(breakWall, 5f);
+            Destroy(blast, 6f);
             Destroy(other.gameObject);
         }
     }

@@ -795,9 +795,9 @@ public class BurgerCrafting : MonoBehaviour
 
                             Ray mRay = Camera.main.ScreenPointToRay(Input.GetTouch(0).position);
 
-                            float rance;
-                            objPlane.Raycast(mRay, out rance);
-                            mO = gObj.transform.position - mRay.GetPoint(rance);
+                            float rayDistance;
+                            objPlane.Raycast(mRay, out rayDistance);
+                            mO = gObj.transform.position - mRay.GetPoint(rayDistance);
 
                         }
                         else if (hitinfo.transform.gameObject.tag == "LoadMe")

@@ -15,7 +15,7 @@ public class GetProgress : MonoBehaviour
 
     public int counter, numToDo;
 
-    int abc;
+    int countedChunks;
     // Start is called before the first frame update
     void Start()
     {
@@ -39,10 +39,10 @@ public class GetProgress : MonoBehaviour
     void Update()
     {
         // Catches up with FracturedChunk.counter by at most one step per frame.
-        if (abc < FracturedChunk.counter)
+        if (countedChunks < FracturedChunk.counter)
         {
             OnProgressBar(1);
-            abc++;
+            countedChunks++;
             print("Inabc");
         }
     }

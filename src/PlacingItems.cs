@@ -27,7 +27,7 @@ public class PlacingItems : MonoBehaviour
     int counter, numPlaced = -1;
     public Transform objToParent;
 
-    bool once, once_1;
+    bool once, hintShown;
 
     public GameObject[] itemsToPick2;
 
@@ -309,9 +309,9 @@ public class PlacingItems : MonoBehaviour
         }
 
         // The drag hint is only shown on the first call.
-        if (!once_1)
+        if (!hintShown)
         {
-            once_1 = true;
+            hintShown = true;
             dragHands.SetActive(true);
             dragObject.SetActive(true);
 

@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class WayPoints : MonoBehaviour
 {
-    Transform[] thaArray;
+    Transform[] transforms;
     public Color rayColor = Color.red;
     public List<Transform> paht_objs = new List<Transform>();
 
@@ -12,13 +12,13 @@ public class WayPoints : MonoBehaviour
         Gizmos.color = rayColor;
         // GetComponentsInChildren includes this transform too, so it is skipped. Hierarchy order
         // sets the path order.
-        thaArray = GetComponentsInChildren<Transform>();
+        transforms = GetComponentsInChildren<Transform>();
         paht_objs.Clear();
-        foreach (var path_objects in thaArray)
+        foreach (var pathObject in transforms)
         {
-            if (path_objects != transform)
+            if (pathObject != transform)
             {
-                paht_objs.Add(path_objects);
+                paht_objs.Add(pathObject);
             }
         }
 

@@ -20,7 +20,7 @@ public class WellConstruction : MonoBehaviour
     public bool isAllow;
     private int total;
     private int current;
-    private GameObject temp;
+    private GameObject well;
 
     Vector3 currentPos;
     Vector3 currentScale;
@@ -37,10 +37,10 @@ public class WellConstruction : MonoBehaviour
             {
                 // Retagging means the same well cannot start a second build.
                 other.tag = "Untagged";
-                temp = other.gameObject;
+                well = other.gameObject;
                 GameObject.FindGameObjectWithTag("Blinking").gameObject.SetActive(false);
                 // With no children, ConstructionMagic finishes at once and never divides by zero.
-                total = temp.transform.childCount;
+                total = well.transform.childCount;
                 current = 0;
                 orgScale = transform.localScale;
                 ConstructionMagic(current);
@@ -91,26 +91,26 @@ public class WellConstruction : MonoBehaviour
         // hidden at the end instead.
         orgScale -= new Vector3(orgScale.x / total, orgScale.y / total, orgScale.z / total);
         transform.DOScale(orgScale, timeSpeed);
-        currentPos = temp.transform.GetChild(current).transform.position;
-        currentRot = temp.transform.GetChild(current).transform.rotation;
-        currentScale = temp.transform.GetChild(current).transform.localScale;
+        currentPos = well.transform.GetChild(current).transform.position;
+        currentRot = well.transform.GetChild(current).transform.rotation;
+        currentScale = well.transform.GetChild(current).transform.localScale;
         // Spawned at this object's position so the piece flies from the source to its slot.
-        GameObject t_Obj = Instantiate(placingPrefab, transform.position, currentRot);
+        GameObject piece = Instantiate(placingPrefab, transform.position, currentRot);
 
-        t_Obj.GetComponent<MeshRenderer>().material = temp.transform.GetChild(current).GetComponent<MeshRenderer>().material;
+        piece.GetComponent<MeshRenderer>().material = well.transform.GetChild(current).GetComponent<MeshRenderer>().material;
         // New copies go to the end of the child list, so GetChild(current) still indexes the
         // original pieces counted in total.
-        t_Obj.transform.SetParent(temp.transform);
-        t_Obj.GetComponent<MeshFilter>().mesh = temp.transform.GetChild(current).GetComponent<MeshFilter>().mesh;
-        t_Obj.transform.rotation = currentRot;
+        piece.transform.SetParent(well.transform);
+        piece.GetComponent<MeshFilter>().mesh = well.transform.GetChild(current).GetComponent<MeshFilter>().mesh;
+        piece.transform.rotation = currentRot;
 
-        t_Obj.transform.DOScaleX(currentScale.x, timeSpeed);
-        t_Obj.transform.DOScaleY(currentScale.y, timeSpeed);
-        t_Obj.transform.DOScaleZ(currentScale.z, timeSpeed);
+        piece.transform.DOScaleX(currentScale.x, timeSpeed);
+        piece.transform.DOScaleY(currentScale.y, timeSpeed);
+        piece.transform.DOScaleZ(currentScale.z, timeSpeed);
 
         // The next piece starts only when this one lands, so pieces build strictly in order, one
         // every timeSpeed seconds.
-        t_Obj.transform.DOMove(currentPos, timeSpeed).OnComplete(delegate
+        piece.transform.DOMove(currentPos, timeSpeed).OnComplete(delegate
         {
             current++;
             ConstructionMagic(current);

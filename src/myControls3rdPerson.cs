@@ -74,7 +74,7 @@ public class myControls3rdPerson : MonoBehaviour {
 
     public parent[] group;
 
-    int repeat;
+    int cashPointsReached;
 
     int pickedObjs;
 
@@ -120,21 +120,21 @@ public class myControls3rdPerson : MonoBehaviour {
             transform.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezePosition;
 
             // group must have more entries than the number of cash points reached, or
-            // group[repeat] throws once repeat runs past the end.
-            for (int i=0; i< group[repeat].PlacingPos.Length; i++)
+            // group[cashPointsReached] throws once cashPointsReached runs past the end.
+            for (int i=0; i< group[cashPointsReached].PlacingPos.Length; i++)
             {
-                group[repeat].PlacingPos[i].GetComponent<MeshRenderer>().enabled = true;
+                group[cashPointsReached].PlacingPos[i].GetComponent<MeshRenderer>().enabled = true;
             }
 
-            repeat++;
+            cashPointsReached++;
 
             transform.GetComponent<Rigidbody>().constraints = ~RigidbodyConstraints.FreezePosition;
 
-            // Shares the bar with planting, so this overwrites the crop fill with repeat /
-            // numberToPlant.
-            progressBar.fillAmount = (float)repeat / (float)numberToPlant;
+            // Shares the bar with planting, so this overwrites the crop fill with
+            // cashPointsReached / numberToPlant.
+            progressBar.fillAmount = (float)cashPointsReached / (float)numberToPlant;
 
-            if ((repeat == numberToPlant || repeat > numberToPlant) && !once)
+            if ((cashPointsReached == numberToPlant || cashPointsReached > numberToPlant) && !once)
             {
                 once = true;
             }

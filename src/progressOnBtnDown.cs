@@ -9,8 +9,8 @@ public class progressOnBtnDown : MonoBehaviour
     public float speed = 0.008f;
     private bool once;
     public GameObject obj;
-    float childs;
-    private int x;
+    float fillStep;
+    private int childCount;
     public UnityEvent OnComplete;
   
 
@@ -24,10 +24,10 @@ public class progressOnBtnDown : MonoBehaviour
         filler = gameObject.GetComponent<Image>();
         once = false;
         ispressed = false;
-        x = obj.transform.childCount;
+        childCount = obj.transform.childCount;
         // Each step adds 1/27 ≈ 0.037. Starting from empty, the fill first exceeds 0.9 on step 25
         // (25/27 ≈ 0.926), so 25 children are removed.
-        childs = 1f / 27f;
+        fillStep = 1f / 27f;
     }
 
 
@@ -35,14 +35,14 @@ public class progressOnBtnDown : MonoBehaviour
 
     void Update()
     {
-        if (ispressed == true && count <= x)
+        if (ispressed == true && count <= childCount)
 
         {
             // One step per AttackRate seconds, the first no earlier than 2 seconds of game time.
             if (Time.time > NextAttack && filler.fillAmount < 0.9f)
             {
 
-                filler.fillAmount += childs;
+                filler.fillAmount += fillStep;
               
                 NextAttack = Time.time + AttackRate;
                 Destroy(obj.transform.GetChild(0).gameObject);

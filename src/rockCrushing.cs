@@ -8,8 +8,8 @@ public class rockCrushing : MonoBehaviour
     public string Tag;
     bool destory;
     public GameObject particle;
-    GameObject reference;
-    int count, count_1;
+    GameObject rock;
+    int crushedCount, roundCount;
     public UnityEvent OnTriggerEnt, OnDestroyEvent;
     // Renamed from OnTriggerExit, which is now the exit message; the old name keeps its wiring.
     [FormerlySerializedAs("OnTriggerExit")]
@@ -23,7 +23,7 @@ public class rockCrushing : MonoBehaviour
     void Start()
     {
         destory = false;
-        count = 0;
+        crushedCount = 0;
     }
 
     /// <summary>
@@ -45,9 +45,9 @@ public class rockCrushing : MonoBehaviour
         once = false;
         if (destory)
         {
-            reference.gameObject.SetActive(false);
+            rock.gameObject.SetActive(false);
             particle.SetActive(false);
-            count++;
+            crushedCount++;
             OnDestroyEvent.Invoke();
         }
     }
@@ -57,17 +57,17 @@ public class rockCrushing : MonoBehaviour
         if (collision.gameObject.tag == Tag)
         {
             // Only the first entry in a round schedules destoryIt. Repeat entries before it fires
-            // add no extra timers, and count_1 counts rounds.
+            // add no extra timers, and roundCount counts rounds.
             if (!once)
             {
-                count_1++;
+                roundCount++;
                 once = true;
                 Invoke("destoryIt", 6f);
             }
             destory = true;
             collision.gameObject.GetComponent<DOTweenAnimation>().DOPlay();
             particle.SetActive(true);
-            reference = collision.gameObject;
+            rock = collision.gameObject;
             OnTriggerEnt.Invoke();
             InatilizeRock();
         }
@@ -79,15 +79,15 @@ public class rockCrushing : MonoBehaviour
     /// </summary>
     public void InatilizeRock()
     {
-        if (count_1 == 1)
+        if (roundCount == 1)
         {
             rockSet_1.SetActive(true);
         }
-        else if (count_1 == 2)
+        else if (roundCount == 2)
         {
             rockSet_2.SetActive(true);
         }
-        else if (count_1 == 3)
+        else if (roundCount == 3)
         {
             rockSet_3.SetActive(true);
         }
