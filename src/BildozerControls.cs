@@ -29,7 +29,7 @@ public class BildozerControls : MonoBehaviour
 
         // Fraction of the target collected, e.g. 3 of 10 gives 0.3; it reaches 1 on the last
         // needed pickup.
-        progress.fillAmount = (float)pickedObjs / (float)numToPick;
+        progress.fillAmount = (float)pickedObjs / numToPick;
         other.gameObject.SetActive(false);
         if (!once)
         {

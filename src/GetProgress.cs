@@ -25,7 +25,7 @@ public class GetProgress : MonoBehaviour
     {
         counter += count;
 
-        progressBar.fillAmount = (float)counter / (float)numToDo;
+        progressBar.fillAmount = (float)counter / numToDo;
 
         // Hitting numToDo exactly always schedules completion; overshooting schedules it only when
         // nothing was scheduled before.

@@ -62,9 +62,9 @@ public class TaskHandler : MonoBehaviour
     public void OnProgressBar(int count)
     {
         counter += count;
-        // The float casts avoid integer division, so counter 3 of numToDo 4 gives 0.75. A numToDo
+        // The float cast avoids integer division, so counter 3 of numToDo 4 gives 0.75. A numToDo
         // of 0 gives a non-finite fill.
-        progressBar.fillAmount = (float)counter / (float)numToDo;
+        progressBar.fillAmount = (float)counter / numToDo;
         // once lets the call be scheduled only the first time counter reaches numToDo.
         if (counter >= numToDo && !once)
         {

@@ -41,7 +41,7 @@ public class UnityGenericEvent : MonoBehaviour
         counter += count;
         // The fill is counter / numToDo, so 3 of 4 gives 0.75. A numToDo of 0 gives a non-finite
         // fill.
-        progressBar.fillAmount = (float)counter / (float)numToDo;
+        progressBar.fillAmount = (float)counter / numToDo;
         if (counter == numToDo || counter>numToDo && !once)
         {
             once = true;

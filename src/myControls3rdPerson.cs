@@ -99,7 +99,7 @@ public class myControls3rdPerson : MonoBehaviour {
 
         // Float division: with numberToPlant 8 and counter 2, fill is 0.25. A numberToPlant of 0
         // gives infinity or NaN.
-        progressBar.fillAmount = (float)counter / (float)numberToPlant;
+        progressBar.fillAmount = (float)counter / numberToPlant;
 
         // Covers overshoot, since counter keeps rising past numberToPlant; once only latches the
         // first time.
@@ -132,7 +132,7 @@ public class myControls3rdPerson : MonoBehaviour {
 
             // Shares the bar with planting, so this overwrites the crop fill with
             // cashPointsReached / numberToPlant.
-            progressBar.fillAmount = (float)cashPointsReached / (float)numberToPlant;
+            progressBar.fillAmount = (float)cashPointsReached / numberToPlant;
 
             if ((cashPointsReached == numberToPlant || cashPointsReached > numberToPlant) && !once)
             {
