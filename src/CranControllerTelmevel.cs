@@ -97,8 +97,7 @@ public class CranControllerTelmevel : MonoBehaviour
                     return;
                 }
                 ropeScale -= .05f;
-                float y = Mathf.Abs(0 - ropeScale);
-                rope.transform.localScale = new Vector3(rope.transform.localScale.x, y, rope.transform.localScale.z);
+                rope.transform.localScale = new Vector3(rope.transform.localScale.x, Mathf.Abs(ropeScale), rope.transform.localScale.z);
             }
             if (DownUpStat == -1)
             {
@@ -107,8 +106,7 @@ public class CranControllerTelmevel : MonoBehaviour
                     return;
                 }
                 ropeScale += .05f;
-                float y = Mathf.Abs(0 - ropeScale);
-                rope.transform.localScale = new Vector3(rope.transform.localScale.x, y, rope.transform.localScale.z);
+                rope.transform.localScale = new Vector3(rope.transform.localScale.x, Mathf.Abs(ropeScale), rope.transform.localScale.z);
 
             }
         }

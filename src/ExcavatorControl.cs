@@ -92,10 +92,9 @@ public class ExcavatorControl : MonoBehaviour
     {
         if (other.gameObject.tag == "PickAble" && !picked)
         {
-            Rigidbody r = other.gameObject.GetComponent<Rigidbody>();
             // The Rigidbody is removed and the collider turned off so physics does not drag the
             // object away from its new parent.
-            Destroy(r);
+            Destroy(other.gameObject.GetComponent<Rigidbody>());
             pickObject = other.gameObject;
             pickObject.gameObject.GetComponent<BoxCollider>().enabled = false;
             pickObject.gameObject.transform.parent = pickObjectsParent.transform;

@@ -26,8 +26,7 @@ public class Hook : MonoBehaviour
 
                 // With the picked collider removed, only this hook's enlarged 10 x 2 x 10 box
                 // meets later contacts.
-                BoxCollider box = other.gameObject.GetComponent<BoxCollider>();
-                Destroy(box);
+                Destroy(other.gameObject.GetComponent<BoxCollider>());
                 gameObject.GetComponent<BoxCollider>().size = new Vector3(10, 2, 10);
             }
         }
@@ -37,7 +36,7 @@ public class Hook : MonoBehaviour
             {
                 isPick = false;
                 other.gameObject.SetActive(false);
-                gameObject.transform.GetChild(0).transform.DORotate(new Vector3(placingObjPos.eulerAngles.x, placingObjPos.eulerAngles.y, placingObjPos.eulerAngles.z), animationSpeed);
+                gameObject.transform.GetChild(0).transform.DORotate(placingObjPos.eulerAngles, animationSpeed);
                 gameObject.transform.GetChild(0).transform.DOMove(placingObjPos.transform.position, animationSpeed).OnComplete(() =>
                 {
                     gameObject.transform.GetChild(0).transform.DOScale(1f, 3f).OnComplete(() =>

@@ -140,9 +140,7 @@ public class MobileCran : MonoBehaviour {
 
                     rodScale += 0.05f;
 
-                    float value = Mathf.Abs(0 - rodScale);
-
-				cranRod.transform.localScale = new Vector3(cranRod.transform.localScale.x, value, cranRod.transform.localScale.z);
+				cranRod.transform.localScale = new Vector3(cranRod.transform.localScale.x, Mathf.Abs(rodScale), cranRod.transform.localScale.z);
 
                 break;
 
@@ -155,9 +153,7 @@ public class MobileCran : MonoBehaviour {
 
                 rodScale -= 0.05f;
 
-                float value1 = Mathf.Abs(0 - rodScale);
-
-                cranRod.transform.localScale = new Vector3(cranRod.transform.localScale.x, value1, cranRod.transform.localScale.z);
+                cranRod.transform.localScale = new Vector3(cranRod.transform.localScale.x, Mathf.Abs(rodScale), cranRod.transform.localScale.z);
 
                 break;
 		}
@@ -172,9 +168,7 @@ public class MobileCran : MonoBehaviour {
 
             ropeScale -= 0.01f;
 
-            float value2 = Mathf.Abs(0 - ropeScale);
-
-            rope.transform.localScale = new Vector3(rope.transform.localScale.x, value2, rope.transform.localScale.z);
+            rope.transform.localScale = new Vector3(rope.transform.localScale.x, Mathf.Abs(ropeScale), rope.transform.localScale.z);
         }
 
         if (DownUpStat == 1)
@@ -195,9 +189,7 @@ public class MobileCran : MonoBehaviour {
 
                 ropeScale += 0.01f;
 
-                float value3 = Mathf.Abs(0 - ropeScale);
-
-                rope.transform.localScale = new Vector3(rope.transform.localScale.x, value3, rope.transform.localScale.z);
+                rope.transform.localScale = new Vector3(rope.transform.localScale.x, Mathf.Abs(ropeScale), rope.transform.localScale.z);
             }
         }        
 	}

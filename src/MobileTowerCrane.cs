@@ -169,9 +169,7 @@ public class MobileTowerCrane : MonoBehaviour {
 
                 ropeScale -= 0.0001f;
 
-                float value1 = Mathf.Abs(0 - ropeScale);
-
-                rope.transform.localScale = new Vector3(rope.transform.localScale.x, value1, rope.transform.localScale.z);
+                rope.transform.localScale = new Vector3(rope.transform.localScale.x, Mathf.Abs(ropeScale), rope.transform.localScale.z);
             }
 
             if (DownUpStat == -1)
@@ -183,9 +181,7 @@ public class MobileTowerCrane : MonoBehaviour {
 
                 ropeScale += 0.0001f;
 
-                float value1 = Mathf.Abs(0 - ropeScale);
-
-                rope.transform.localScale = new Vector3(rope.transform.localScale.x, value1, rope.transform.localScale.z);
+                rope.transform.localScale = new Vector3(rope.transform.localScale.x, Mathf.Abs(ropeScale), rope.transform.localScale.z);
             }
         }
 

@@ -125,8 +125,7 @@ public class OnTriggerAction : MonoBehaviour
                     {
                         // A zero-duration tween snaps the object onto this transform before
                         // parenting it here.
-                        other.transform.DOMove(new Vector3(this.transform.position.x, this.transform.position.y,
-                      this.transform.position.z), 0);
+                        other.transform.DOMove(this.transform.position, 0);
 
                         other.gameObject.transform.SetParent(this.transform);
                     }

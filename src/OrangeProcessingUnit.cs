@@ -147,11 +147,9 @@ public class OrangeProcessingUnit : MonoBehaviour
 
     public IEnumerator CuttingFunction(GameObject other)
     {
-        CapsuleCollider cp = other.gameObject.GetComponent<CapsuleCollider>();
-
         // Removing the capsule first stops the orange from triggering the cutter again during the
         // wait.
-        Destroy(cp);
+        Destroy(other.gameObject.GetComponent<CapsuleCollider>());
 
         yield return new WaitForSeconds(.8f);
 

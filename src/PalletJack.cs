@@ -117,8 +117,7 @@ public class PalletJack : MonoBehaviour
             // moved.
             myObject.GetComponent<BoxCollider>().enabled = false;
 
-            myObject.transform.DORotate(new Vector3(objectPos.eulerAngles.x,
-                objectPos.eulerAngles.y, objectPos.eulerAngles.z), 1f);
+            myObject.transform.DORotate(objectPos.eulerAngles, 1f);
 
             myObject.transform.DOMove(objectPos.transform.position, 1f)
                 .OnComplete(() =>
@@ -152,8 +151,7 @@ public class PalletJack : MonoBehaviour
                 myObject.transform.parent = other.transform;
                 myObject.GetComponent<BoxCollider>().enabled = false;
 
-                myObject.transform.DORotate(new Vector3(loaderPlacePos.transform.eulerAngles.x,
-                    loaderPlacePos.transform.eulerAngles.y, loaderPlacePos.transform.eulerAngles.z), 2f);
+                myObject.transform.DORotate(loaderPlacePos.transform.eulerAngles, 2f);
 
                 myObject.transform.DOMove(loaderPlacePos.transform.position, 1f)
                     .OnComplete(() => {

@@ -32,7 +32,6 @@ public class characterparticlecollision : MonoBehaviour
             other.gameObject.tag = "Un";
             other.GetComponent<BoxCollider>().enabled = false;
             other.gameObject.transform.DOScale(v, 1).SetEase(Ease.OutBounce);
-            v = new Vector3(v.x, v.y, v.z);
 
             if (id == 1)
             {
