@@ -225,7 +225,7 @@ public class Buildozer : MonoBehaviour
         {
             yield break;
         }
-        front.transform.DOLocalRotate(new Vector3(0f, 0f, 0f), 2f, RotateMode.Fast);
-        hand.transform.DOLocalRotate(new Vector3(0f, 0f, 0f), 2f, RotateMode.Fast);
+        front.transform.DOLocalRotate(Vector3.zero, 2f, RotateMode.Fast);
+        hand.transform.DOLocalRotate(Vector3.zero, 2f, RotateMode.Fast);
     }
 }

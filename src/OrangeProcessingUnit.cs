@@ -272,7 +272,7 @@ public class OrangeProcessingUnit : MonoBehaviour
         other.GetComponent<BoxCollider>().enabled = false;
         // Scaling to 1 shows the fill; after that the pipes close and the bottle leaves 3 seconds
         // later.
-        other.gameObject.transform.DOScale(new Vector3(1,1,1), 3).OnComplete
+        other.gameObject.transform.DOScale(Vector3.one, 3).OnComplete
             (() =>
             {
                 juicePipes.SetActive(false);
