@@ -57,7 +57,7 @@ public class MilkShakeProcess : MonoBehaviour
 
     public int count;
 
-    int oTyp;
+    int orderType;
 
 
 
@@ -186,7 +186,7 @@ public class MilkShakeProcess : MonoBehaviour
     /// </summary>
     public void OrderType(int type)
     {
-        oTyp = type;
+        orderType = type;
         if (type == 1)
         {
             orderType_1.Invoke();
@@ -299,21 +299,21 @@ public class MilkShakeProcess : MonoBehaviour
     }
 
     /// <summary>
-    /// Shows the fruit image for the order type set last by OrderType; before any order, oTyp is 0
-    /// and no image event fires.
+    /// Shows the fruit image for the order type set last by OrderType; before any order, orderType is
+    /// 0 and no image event fires.
     /// </summary>
     public void OnBlenderEventCmplt()
     {
         onBlenderComplete.Invoke();
-        if (oTyp == 1)
+        if (orderType == 1)
         {
             f1_Image.Invoke();
         }
-        else if (oTyp == 2)
+        else if (orderType == 2)
         {
             f2_Image.Invoke();
         }
-        else if (oTyp == 3)
+        else if (orderType == 3)
         {
             f3_Image.Invoke();
         }
